@@ -46,14 +46,14 @@ public class BallControllerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Input is accepted only while the game state is READY or RUN; any other state blocks grabbing
+    /// Input is accepted only while the game state is Playing or Resume; any other state blocks grabbing
     /// a new ball.
     /// </summary>
     private void TriggerListener(string p_callerName, EventObject p_event)
     {
         if (p_event.ID == GameTriggerConstant.TRIGGER_GAMESTATE_CHANGE)
         {
-            if((int)p_event.data == (int)Common.GameState.READY || (int)p_event.data == (int)Common.GameState.RUN)
+            if((int)p_event.data == (int)Common.GameState.Playing || (int)p_event.data == (int)Common.GameState.Resume)
             isControlReady = true;
             else
                 isControlReady = false;

@@ -21,6 +21,12 @@ public class TimerHandler : MonoBehaviour
         public bool IsResume = false;
     }
 
+    // Slots of the game's timers, by the ids Common keeps for them.
+    public const int StartTimerSlot = Common.STARTING_TIMER_ID;
+    public const int PlayTimerSlot = Common.GAME_PLAYING_TIMER_ID;
+    public const int FinishTimerSlot = Common.GAME_TIMESUP_TIMER_ID;
+    public const int ScoreTimerSlot = Common.SHOWSCORE_TIMER_ID;
+
     // Timer collections which stored all timer objects.
     private  static Dictionary<int, TimerObject> timerCollection = new Dictionary<int,TimerObject>();
 

@@ -151,6 +151,19 @@ public class _ILocalizedResource_Impl : MonoBehaviour, ILocalizedResource
 		return rcFont;
 	}//end of getFont()
 
+	public T LoadResource<T>( string p_path ) where T : UnityEngine.Object
+	{
+		init();
+
+		// Tries the current language's folder first, then en/.
+		T rc = Resources.Load (RESOURCE_PATH + m_curLang + "/" + p_path, typeof(T)) as T;
+
+		if( rc != null )
+			return rc;
+
+		return Resources.Load (RESOURCE_PATH + "en/" + p_path, typeof(T)) as T;
+	}//end of LoadResource()
+
 	public string GetString( int p_stringIdx )
 	{
 		init();
