@@ -128,8 +128,8 @@ public class HighScore : MonoBehaviour
 
 	public void AddHighScore(string p_name, int p_score)// for 10 highscore only
 	{
-		// Until ten scores exist each one is appended unsorted; after that only a score above the
-		// current tenth replaces it.
+		// Until ten scores exist each one is appended; after that only a score above the current
+		// tenth replaces it. Save then stores the scores and sorts them.
 		if(m_nScoreCnt != 10) 
 		{ 
 			m_strHighScores[m_nScoreCnt] = p_name + " " + p_score.ToString() + " 0"; 
@@ -139,6 +139,7 @@ public class HighScore : MonoBehaviour
 		{ 
 			m_strHighScores[9] = p_name + " " + p_score.ToString() + " 0"; 
 		} 
+		Save();
 	}
 
 	public void Populate()
