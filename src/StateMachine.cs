@@ -47,9 +47,7 @@ public class StateMachine
 		if (m_isStateChange)
 		{
 			m_isStateChange = false;
-			m_state = null;
-			if (m_currState != null)
-				m_states.TryGetValue(m_currState, out m_state);
+			m_states.TryGetValue(m_currState, out m_state);
 			if (m_state != null)
 				m_state.Init(this);
 		}
