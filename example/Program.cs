@@ -44,7 +44,7 @@ static class Program
         Make("BoardRing", new Vector3(0, 1.5f, -0.3f)).AddComponent<Animation>();
         for (int i = 1; i <= BALL_COUNT; i++)
         {
-            GameObject ball = Make("Ball" + i, new Vector3(0.04f * (i - 3), 0.1f, -2.4f), "Ball" + i);
+            GameObject ball = Make("Ball" + i, RackPlace(i), "Ball" + i);
             ball.layer = 8;
             ball.AddComponent<SphereCollider>().radius = 0.1f;
             ball.AddComponent<Rigidbody>();
@@ -68,10 +68,22 @@ static class Program
         Make("BallController", Vector3.zero).AddComponent<BallControllerScript>();
     }
 
+    private static Vector3 RackPlace(int p_ball)
+    {
+        return new Vector3(0.04f * (p_ball - 3), 0.1f, -2.4f);
+    }
+
     private static void Frame(bool p_escape = false)
     {
         Input.SetFrame(p_escape, s_mouseHeld, s_mousePosition);
         Engine.RunFrame();
+        // Stands in for the court's slope: a ball that has landed past the rack rolls back to its place.
+        for (int i = 1; i <= BALL_COUNT; i++)
+        {
+            Rigidbody ball = GameObject.Find("Ball" + i).rigidbody;
+            if (!ball.isKinematic && ball.velocity.magnitude == 0 && ball.transform.position.z > RackPlace(i).z)
+                ball.transform.position = RackPlace(i);
+        }
     }
 
     private static Vector3 Point(string[] p_words)

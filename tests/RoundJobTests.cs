@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 /// <summary>Playing a round: countdown, shooting through the stand-in physics, pause and the round's end.</summary>
@@ -62,6 +63,30 @@ public class RoundJobTests
         Assert.Contains("gamePlayUi/lblScore label \"3\"", shows[4]);
         Assert.Matches("slidingTextEffect image (miss|ohNo)", shows[4]);
         Assert.Matches("audio PlayOneShot (miss|oh no)", TheStart.After(output, "move 260 277"));
+    }
+
+    [Fact]
+    public void EighteenBasketsInARowBringNiceStreakAndTenSecondsAtTheNinthWannabeAtTheTenthAndOnARollAndTwentySecondsAtTheEighteenth()
+    {
+        List<string> commands = new List<string>(ToPlay);
+        for (int basket = 1; basket <= 18; basket++)
+        {
+            commands.AddRange(Score);
+            if (basket == 9 || basket == 10 || basket == 18)
+                commands.Add("show");
+        }
+        string[] shows = TheStart.Shows(TheStart.Run([.. commands, "wait 1", "show"]));
+
+        Assert.Contains("gamePlayUi/lblScore label \"9\"", shows[0]);
+        Assert.Contains("gamePlayUi/slidingTextEffect image niceStreak", shows[0]);
+        Assert.Contains("gamePlayUi/timeExtendEffect image +10s", shows[0]);
+        Assert.Contains("gamePlayUi/achieveTxt label \"Achievement Unlocked|Wannabe!\"", shows[1]);
+        Assert.DoesNotContain("Wannabe", shows[0]);
+        Assert.Contains("gamePlayUi/lblScore label \"18\"", shows[2]);
+        Assert.Contains("gamePlayUi/slidingTextEffect image onARoll", shows[2]);
+        Assert.Contains("gamePlayUi/timeExtendEffect image +20s", shows[2]);
+        // 31.6 s after the clock read 30 the round would be over, but 3 + 10 + 20 s were added.
+        Assert.Equal(32, Time(shows[3]));
     }
 
     private static int Time(string p_show)

@@ -75,7 +75,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void StreakBonusesComeAtThreeNineAndEighteenThenRepeatAndTheMissCueOnlyAfterABrokenStreak()
+    public void AfterEighteenInARowTheStreakStartsAgainAndTheMissCueComesOnlyAfterABrokenStreak()
     {
         StringsConstant.InitializeStrings();
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
@@ -100,18 +100,18 @@ public class RulesTests
         EventManager.DispatchTriggerEvent("test", GameTriggerConstant.TRIGGER_SHOW_STARTING);
         for (int i = 0; i < 150; i++)
             Engine.RunFrame();
-        int clock = timer.GetState(TimerHandler.PlayTimerSlot);
-
         // Sent as BallPropScript sends them; no frame runs in between, so the clock moves only by bonuses.
-        string shots = "SSSMM" + new string('S', 18) + "M" + "SSS" + "M";
-        foreach (char shot in shots)
+        for (int i = 0; i < 18; i++)
+            EventManager.DispatchTriggerEvent("Ball", GameTriggerConstant.TRIGGER_BALL_STATE, Common.BallState.Scored);
+        Assert.Equal(Common.SlidingText.OnARoll, cues[cues.Count - 1]);
+        int clock = timer.GetState(TimerHandler.PlayTimerSlot);
+        cues.Clear();
+        foreach (char shot in "SSSMM")
             EventManager.DispatchTriggerEvent("Ball", GameTriggerConstant.TRIGGER_BALL_STATE, shot == 'S' ? Common.BallState.Scored : Common.BallState.Missed);
 
-        Assert.Equal(8, cues.Count);
-        Assert.Equal(new[] { Common.SlidingText.NiceShot, Common.SlidingText.KeepItUp }, cues.GetRange(0, 2));
-        Assert.Contains(cues[2], new[] { Common.SlidingText.Miss, Common.SlidingText.OhNo });
-        Assert.Equal(new[] { Common.SlidingText.KeepItUp, Common.SlidingText.NiceStreak, Common.SlidingText.OnARoll, Common.SlidingText.KeepItUp }, cues.GetRange(3, 4));
-        Assert.Contains(cues[7], new[] { Common.SlidingText.Miss, Common.SlidingText.OhNo });
-        Assert.Equal(clock + 3 + 3 + 10 + 20 + 3, timer.GetState(TimerHandler.PlayTimerSlot));
+        Assert.Equal(2, cues.Count);
+        Assert.Equal(Common.SlidingText.KeepItUp, cues[0]);
+        Assert.Contains(cues[1], new[] { Common.SlidingText.Miss, Common.SlidingText.OhNo });
+        Assert.Equal(clock + 3, timer.GetState(TimerHandler.PlayTimerSlot));
     }
 }
