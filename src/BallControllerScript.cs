@@ -150,9 +150,9 @@ public class BallControllerScript : MonoBehaviour
                 {
                     m_currentBallObject.rigidbody.isKinematic = false;
                     addForce(m_currentBallObject.transform);
-                    m_upVelocity = MAX_UP_VELOCITY;
                     m_isBallReady = false;
                 }
+                m_upVelocity = MAX_UP_VELOCITY;
             }
         }
     }

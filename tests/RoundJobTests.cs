@@ -47,7 +47,8 @@ public class RoundJobTests
     [Fact]
     public void ThreeBasketsInARowScoreWithNiceShotThenKeepItUpAndThreeSecondsAndAMissBreaksTheStreak()
     {
-        string output = TheStart.Run([.. ToPlay, .. Score, "show", .. Score, "show", .. Score, "show", "wait 1", "show", .. Miss, "show"]);
+        string output = TheStart.Run([.. ToPlay, .. Score, "show", .. Score, "show", .. Score, "show", "wait 1", "show", .. Miss, "show",
+            "press 40 400", "wait 4", "release", .. Score, "show"]);
         string[] shows = TheStart.Shows(output);
 
         Assert.Contains("gamePlayUi/lblScore label \"1\"", shows[0]);
@@ -63,6 +64,8 @@ public class RoundJobTests
         Assert.Contains("gamePlayUi/lblScore label \"3\"", shows[4]);
         Assert.Matches("slidingTextEffect image (miss|ohNo)", shows[4]);
         Assert.Matches("audio PlayOneShot (miss|oh no)", TheStart.After(output, "move 260 277"));
+        // A long press that grabs no ball leaves the next throw its full lift.
+        Assert.Contains("gamePlayUi/lblScore label \"4\"", shows[5]);
     }
 
     [Fact]
