@@ -159,7 +159,7 @@ public class Achievements
 			for (int i=0; i<MAX_ACHIEVEMENT; ++i)
 			{
 				if (PlayerPrefs.GetInt(ACHIEVEMENT_ID+i, LOCKED) == UNLOCKED)
-					GameHall.GetInstance().submitAchievement(ACHIEVEMENT_ID+i, new string[1]);
+					GameHall.GetInstance().submitAchievement(ACHIEVEMENT_ID+(i+1), new string[1]);
 			}
 
 			PlayerPrefs.SetInt(ACHIEVE_SENT_ID, SENT);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -61,6 +63,36 @@ public class RulesTests
         Assert.Equal("P2 2 0", highScore.GetLocalHighScores()[9]);
         Assert.Contains("MID 5 0", highScore.GetLocalHighScores());
         Assert.Equal("P10 10 0", highScore.GetLocalHighScores()[0]);
+    }
+
+    [Fact]
+    public void AnUnlockStoredBeforeAConnectedLaunchIsResentUnderTheIdItsLiveUnlockSent()
+    {
+        // Each InitializeLevelProperties call stands for a launch, with the list emptied as a new process has it.
+        StringsConstant.InitializeStrings();
+        Achievements.AchievementsList.Clear();
+        Achievements.InitializeLevelProperties();
+        TextWriter console = Console.Out;
+        StringWriter live = new StringWriter();
+        StringWriter resent = new StringWriter();
+        NetworkHTTPInterface.isConnectedToServer = true;
+        try
+        {
+            Console.SetOut(live);
+            Achievements.UpdateAchievement(Achievements.ROOKIE);
+            Achievements.AchievementsList.Clear();
+            Console.SetOut(resent);
+            Achievements.InitializeLevelProperties();
+        }
+        finally
+        {
+            Console.SetOut(console);
+            NetworkHTTPInterface.isConnectedToServer = false;
+            Achievements.AchievementsList.Clear();
+        }
+
+        Assert.StartsWith("GameHall submitAchievement ", live.ToString());
+        Assert.Contains(live.ToString(), resent.ToString());
     }
 
     [Fact]
