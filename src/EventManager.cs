@@ -18,9 +18,8 @@ public static class EventManager {
 		EventObject new_triggerEvent = new EventObject();
 		new_triggerEvent.ID = p_eventID;
 		new_triggerEvent.data = p_eventData;
-		// Throws NullReferenceException if no listener is registered, because the event is invoked
-		// without a null check.
-		OnExternalHandler(p_callerName, new_triggerEvent);
+		if (OnExternalHandler != null)
+			OnExternalHandler(p_callerName, new_triggerEvent);
 	}
 
 	public static void DispatchTriggerEvent (string p_callerName, GameTriggerConstant p_eventID) {
@@ -30,7 +29,8 @@ public static class EventManager {
 		// The two-argument overload always sends an empty string as data. Listeners must not cast
 		// that data to another type.
 		new_triggerEvent.data = string.Empty;
-		OnExternalHandler(p_callerName, new_triggerEvent);
+		if (OnExternalHandler != null)
+			OnExternalHandler(p_callerName, new_triggerEvent);
 	}
 
 	public static void AddTriggerListener(EventHandler p_function) {
