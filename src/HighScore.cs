@@ -286,6 +286,7 @@ public class HighScore : MonoBehaviour
 		// About 100 polls at 0.05 s, roughly 5 s, before giving up.
 		if (m_leaderBoardConnectCtr > 100)
 		{
+			m_leaderBoardConnectCtr = 0;
 			CancelInvoke("AddToLeaderBoardStatus");
 		}
 	}

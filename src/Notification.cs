@@ -38,6 +38,7 @@ public class Notification
 		                                                              "com.teldetra.tools.notifications.PushNotification", m_javaMainObj);
 		
 		javaClass.Call("setDebugLevel", p_level);			
+		javaClass.Dispose();
 	}
 	
 	
@@ -77,5 +78,6 @@ public class Notification
 
 		// The computed language is not part of this call.
 		javaClass.Call("requestPush", SystemInfo.deviceUniqueIdentifier, p_gameId, l_customField);	
+		javaClass.Dispose();
 	}
 }
