@@ -326,7 +326,7 @@ public class GameCoreScript : MonoBehaviour {
 
 		if (m_isGameStateChange) {
 			if (!m_timerHandler.IsTimerValid(TimerHandler.StartTimerSlot)) {
-				m_timerHandler.SetTimer(TimerHandler.StartTimerSlot, 4, false);	//	timer round down (Target,Switch)
+				m_timerHandler.SetTimer(TimerHandler.StartTimerSlot, Common.GAME_STARTING_DURATION, false);	//	timer round down (Target,Switch)
 				m_timerHandler.StartTimer(TimerHandler.StartTimerSlot);
 			}
 			m_isGameStateChange = false;
@@ -351,7 +351,7 @@ public class GameCoreScript : MonoBehaviour {
 
 		if (m_isGameStateChange) {
 			if (!m_timerHandler.IsTimerValid(TimerHandler.PlayTimerSlot)) {
-				m_timerHandler.SetTimer(TimerHandler.PlayTimerSlot, 30, false);	// timer round down (Target,Switch)
+				m_timerHandler.SetTimer(TimerHandler.PlayTimerSlot, Common.GAME_PLAYING_DURATION, false);	// timer round down (Target,Switch)
 				m_timerHandler.StartTimer(TimerHandler.PlayTimerSlot);
 			}
 			m_isGameStateChange = false;
@@ -414,7 +414,7 @@ public class GameCoreScript : MonoBehaviour {
 			m_board.transform.position = m_initBoardPosition;
 			AudioManager.Instance.PlaySfx(AudioID.Sfx.buzzer);
 			if (!m_timerHandler.IsTimerValid(TimerHandler.FinishTimerSlot)) {
-				m_timerHandler.SetTimer(TimerHandler.FinishTimerSlot, 3, false); // timer round down (Target,Switch)
+				m_timerHandler.SetTimer(TimerHandler.FinishTimerSlot, Common.GAME_TIMESUP_DURATION, false); // timer round down (Target,Switch)
 				m_timerHandler.StartTimer(TimerHandler.FinishTimerSlot);
 			}
 			m_isGameStateChange = false;
@@ -435,7 +435,7 @@ public class GameCoreScript : MonoBehaviour {
 
 		if (m_isGameStateChange) {
 			if (!m_timerHandler.IsTimerValid(TimerHandler.ScoreTimerSlot)) {
-				m_timerHandler.SetTimer(TimerHandler.ScoreTimerSlot, 3, false);	//	timer round down (Target,Switch)
+				m_timerHandler.SetTimer(TimerHandler.ScoreTimerSlot, Common.SHOWSCORE_TIMER_DURATION, false);	//	timer round down (Target,Switch)
 				m_timerHandler.StartTimer(TimerHandler.ScoreTimerSlot);
 			}
 			m_isGameStateChange = false;

@@ -25,8 +25,8 @@ public class PopupNameInput : StateMachine.State
 	{
 		// Every Init resets all five slots to index 0 and the cursor to slot 0, so reopening never
 		// keeps a previous name.
-		m_inputBox = new int[5];
-		for(int ctr = 0; ctr < 5; ctr++)
+		m_inputBox = new int[NameInput.INPUT_BOX_COUNT];
+		for(int ctr = 0; ctr < NameInput.INPUT_BOX_COUNT; ctr++)
 		{
 			m_inputBox[ctr] = 0;
 			((UIImage)UIManager.GetInstance().controls[PP_GROUP_ID + "/imgInput" + ctr]).Value

@@ -63,45 +63,42 @@ public static class StringsConstant
         InitAchievementText();
         InitTitleTexture();
 
-        // Each number is a string id in the localization table; ids 0..6 cover these menu texts, 8
-        // the unlock text and 9..28 the achievements.
-        STR_FEEDBACK = Game.GetLocalizationManager().GetString(1);
-        STR_RATEAPP_TITLE = Game.GetLocalizationManager().GetString(5);
-        STR_RATEAPP_TXT = Game.GetLocalizationManager().GetString(6);
-        STR_MOREAPP_TITLE = Game.GetLocalizationManager().GetString(3);
-        STR_MOREAPP_TXT = Game.GetLocalizationManager().GetString(4);
-        STR_FINALSCORE = Game.GetLocalizationManager().GetString(0);
+        STR_FEEDBACK = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.msg_feedback);
+        STR_RATEAPP_TITLE = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.TTL_RATE);
+        STR_RATEAPP_TXT = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.TXT_RATE);
+        STR_MOREAPP_TITLE = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.TTL_FREEAPP);
+        STR_MOREAPP_TXT = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.TXT_FREEAPP);
+        STR_FINALSCORE = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.msg_finalscore);
     }
     
     private static void InitAchievementText()
     {
         // Fills exactly ten entries, so Achievements.MAX_ACHIEVEMENT must be at least 10 or the
-        // writes below throw. Titles use ids 9..18 and descriptions ids 19..28 at matching
-        // indices.
+        // writes below throw.
         achievementText = new string[Achievements.MAX_ACHIEVEMENT];
-        achievementText[0] = Game.GetLocalizationManager().GetString(9);
-        achievementText[1] = Game.GetLocalizationManager().GetString(10);
-        achievementText[2] = Game.GetLocalizationManager().GetString(11);
-        achievementText[3] = Game.GetLocalizationManager().GetString(12);
-        achievementText[4] = Game.GetLocalizationManager().GetString(13);
-        achievementText[5] = Game.GetLocalizationManager().GetString(14);
-        achievementText[6] = Game.GetLocalizationManager().GetString(15);
-        achievementText[7] = Game.GetLocalizationManager().GetString(16);
-        achievementText[8] = Game.GetLocalizationManager().GetString(17);
-        achievementText[9] = Game.GetLocalizationManager().GetString(18);
+        achievementText[0] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_0);
+        achievementText[1] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_1);
+        achievementText[2] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_2);
+        achievementText[3] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_3);
+        achievementText[4] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_4);
+        achievementText[5] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_5);
+        achievementText[6] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_6);
+        achievementText[7] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_7);
+        achievementText[8] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_8);
+        achievementText[9] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_9);
 
         achievementDesc = new string[Achievements.MAX_ACHIEVEMENT];
-        achievementDesc[0] = Game.GetLocalizationManager().GetString(19);
-        achievementDesc[1] = Game.GetLocalizationManager().GetString(20);
-        achievementDesc[2] = Game.GetLocalizationManager().GetString(21);
-        achievementDesc[3] = Game.GetLocalizationManager().GetString(22);
-        achievementDesc[4] = Game.GetLocalizationManager().GetString(23);
-        achievementDesc[5] = Game.GetLocalizationManager().GetString(24);
-        achievementDesc[6] = Game.GetLocalizationManager().GetString(25);
-        achievementDesc[7] = Game.GetLocalizationManager().GetString(26);
-        achievementDesc[8] = Game.GetLocalizationManager().GetString(27);
-        achievementDesc[9] = Game.GetLocalizationManager().GetString(28);
+        achievementDesc[0] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_0);
+        achievementDesc[1] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_1);
+        achievementDesc[2] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_2);
+        achievementDesc[3] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_3);
+        achievementDesc[4] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_4);
+        achievementDesc[5] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_5);
+        achievementDesc[6] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_6);
+        achievementDesc[7] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_7);
+        achievementDesc[8] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_8);
+        achievementDesc[9] = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_DESC_9);
 
-        achievementUnlockText = Game.GetLocalizationManager().GetString(8);
+        achievementUnlockText = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.ACHIEVEMENT_UNLOCK);
     }
 }
