@@ -85,21 +85,20 @@ public class AchievementGuiState : StateMachine.State {
 
   public override void Run(int p_depth) {
     // Only the first button name in the event's parameters is checked.
-    int f = 0;
     if (guiManager.mainGuiEvent != null) {
       object[] btnNames = guiManager.mainGuiEvent.param as object[];
 
       if (guiManager.mainGuiEvent.eventId == "click") {
         AudioManager.Instance.PlaySfx (AudioID.Sfx.buttonClick);
-        if (("" + btnNames[f]) == "btnBackToMain") {
+        if (("" + btnNames[0]) == "btnBackToMain") {
           guiManager.SetGuiState(GuiManager.GUI_MAIN_MENU);
-        }else if (("" + btnNames[f]) == "btnNextSet"){
+        }else if (("" + btnNames[0]) == "btnNextSet"){
           // The guard keeps a repeated click from redrawing when the page is already the last one.
           if (achievementGroup == ACHIEVE_GROUP1){
             achievementGroup = ACHIEVE_GROUP2;
             SetAchievementIcon();
           }
-        }else if (("" + btnNames[f]) == "btnPrevSet"){
+        }else if (("" + btnNames[0]) == "btnPrevSet"){
           if (achievementGroup == ACHIEVE_GROUP2){
             achievementGroup = ACHIEVE_GROUP1;
             SetAchievementIcon();

@@ -29,7 +29,7 @@ public class BallControllerScript : MonoBehaviour
         // Height over width; a portrait screen of 1.6 or taller scales touch deltas by the mean of
         // the width and height ratios to the 320x480 base, for example 640x1136 gives (2 + 2.37) /
         // 2, about 2.18. Shorter screens use a fixed 2.
-        float ratio = (float)Screen.height / (float)Screen.width;
+        float ratio = (float)Screen.height / Screen.width;
 
         float widthRatio = 0;
         float heightRatio = 0;

@@ -61,7 +61,7 @@ public class GameCoreScript : MonoBehaviour {
 
         GameHall.GetInstance();
         GameHall.setDebugLevel(0);
-        GameHall.setGameId((int)GAME_ID);
+        GameHall.setGameId(GAME_ID);
     }
 
     private void Start() {

@@ -186,9 +186,7 @@ public class GamePlayGuiState : StateMachine.State
 				// Range with ints excludes the upper bound, so this picks 1 to 4, e.g.
 				// "slidingTextAnim3".
 				int rndAnimName = UnityEngine.Random.Range(1,5);
-				bool isSlidingAnimPlaying = false;
-				
-				isSlidingAnimPlaying = ((UIImage)UIManager.GetInstance().controls["gamePlayUi/slidingTextEffect"]).animation.isPlaying;
+				bool isSlidingAnimPlaying = ((UIImage)UIManager.GetInstance().controls["gamePlayUi/slidingTextEffect"]).animation.isPlaying;
 				// A new sliding text is dropped, not queued, while the previous one is still
 				// animating.
 				if(!isSlidingAnimPlaying)

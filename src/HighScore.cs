@@ -135,7 +135,7 @@ public class HighScore : MonoBehaviour
 			m_strHighScores[m_nScoreCnt] = p_name + " " + p_score.ToString() + " 0"; 
 			m_nScoreCnt ++; 
 		} 
-		else if(m_nScoreCnt == 10 && int.Parse(m_strHighScores[9].ToString().Split(new char[]{' '})[1]) < p_score) 
+		else if(m_nScoreCnt == 10 && int.Parse(m_strHighScores[9].Split(new char[]{' '})[1]) < p_score) 
 		{ 
 			m_strHighScores[9] = p_name + " " + p_score.ToString() + " 0"; 
 		} 
@@ -160,9 +160,9 @@ public class HighScore : MonoBehaviour
 		{
 			for(int j=0; j<p_nCount-1; ++j)
 			{
-				string [] strTokens1 = p_strValues[j].ToString().Split(new char[]{' '});
+				string [] strTokens1 = p_strValues[j].Split(new char[]{' '});
 				int score1 = int.Parse(strTokens1[1]);
-				string [] strTokens2= p_strValues[j+1].ToString().Split(new char[]{' '});		
+				string [] strTokens2= p_strValues[j+1].Split(new char[]{' '});		
 				int score2 = int.Parse(strTokens2[1]);
 				if(score1<score2)
 				{
@@ -191,7 +191,7 @@ public class HighScore : MonoBehaviour
 		if(NetworkManager.GetInstance().leaderboardString != string.Empty)
 		{
 			string leaderboard_String = NetworkManager.GetInstance().leaderboardString;// Get leaderboard
-			int j = 0, strCounter = 0, len = 0;
+			int j = 0, len = 0;
 			if (leaderboard_String != null)
 			{
 				// The board string starts with "|" and holds name and score in fields i+1 and i+2
@@ -204,7 +204,6 @@ public class HighScore : MonoBehaviour
 				{
 					m_strGlobalScores[j] = leaderboard_String.Split('|')[i+1] + " " + leaderboard_String.Split('|')[i+2];
 					++j;
-					strCounter+=3;
 				}
 			}
 		}
@@ -219,7 +218,7 @@ public class HighScore : MonoBehaviour
 		if(NetworkManager.GetInstance().weeklyLeaderboardString != string.Empty)
 		{
 			string leaderboard_String = NetworkManager.GetInstance().weeklyLeaderboardString;// Get leaderboard
-			int j = 0, strCounter = 0, len = 0;
+			int j = 0, len = 0;
 			if (leaderboard_String != null)
 			{
 				len = leaderboard_String.Split('|').Length-1;
@@ -230,7 +229,6 @@ public class HighScore : MonoBehaviour
 				{
 					m_strWeeklyScores[j] = leaderboard_String.Split('|')[i+1] + " " + leaderboard_String.Split('|')[i+2];
 					++j;
-					strCounter+=3;
 				}
 			}
 		}
@@ -305,19 +303,18 @@ public class HighScore : MonoBehaviour
 		int scoreBuff = 0;
 
 		if (m_strGlobalScores[9] != null)
-			int.TryParse(m_strGlobalScores[9].ToString().Split(new char[]{' '})[1], out highest1);
+			int.TryParse(m_strGlobalScores[9].Split(new char[]{' '})[1], out highest1);
 		if (m_strWeeklyScores[9] != null)
-			int.TryParse(m_strWeeklyScores[9].ToString().Split(new char[]{' '})[1], out highest2);
+			int.TryParse(m_strWeeklyScores[9].Split(new char[]{' '})[1], out highest2);
 
 		// Sends the latest buffered score only if it reaches the tenth entry of both global and
 		// weekly boards.
 		if (m_notSentCnt <= 10 && m_isReadyToSend)
 		{
-			int.TryParse(m_strNotSentScores[m_notSentCnt].ToString().Split(new char[]{' '})[1], out scoreBuff);
-			int.TryParse(m_strNotSentScores[m_notSentCnt].ToString().Split(new char[]{' '})[1], out scoreBuff);
+			int.TryParse(m_strNotSentScores[m_notSentCnt].Split(new char[]{' '})[1], out scoreBuff);
 			if (highest2 <= scoreBuff && highest1 <= scoreBuff)
 			{
-				nameBuff = m_strNotSentScores[m_notSentCnt].ToString().Split(new char[]{' '})[0];
+				nameBuff = m_strNotSentScores[m_notSentCnt].Split(new char[]{' '})[0];
 				AddGlobal(nameBuff, scoreBuff);
 				--m_notSentCnt;
 				m_isReadyToSend = false;
@@ -333,7 +330,7 @@ public class HighScore : MonoBehaviour
 		// Until ten local scores exist the threshold is 0, so any positive score counts.
 		if (m_strHighScores[9] != null)
 		{
-			int.TryParse(m_strHighScores[9].ToString().Split(new char[]{' '})[1], out highest);			
+			int.TryParse(m_strHighScores[9].Split(new char[]{' '})[1], out highest);			
 		}
 		
 		if (p_finalScore > highest)

@@ -106,8 +106,8 @@ public class PopupLeaderBoardState : StateMachine.State
 			// "42". A null entry shows dashes, and the source array needs at least ten entries.
 			if(scores[i] != null)
 			{
-				m_scoresInfo[i].name = scores[i].ToString().Split(' ')[0];
-				m_scoresInfo[i].score = scores[i].ToString().Split(' ')[1];
+				m_scoresInfo[i].name = scores[i].Split(' ')[0];
+				m_scoresInfo[i].score = scores[i].Split(' ')[1];
 			}
 			else
 			{

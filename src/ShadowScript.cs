@@ -26,7 +26,7 @@ public class ShadowScript : MonoBehaviour {
 		m_shadowPosition.z = m_instance.position.z;
 		// Height follows the ball's z along a fixed line. Example: z = 2 gives 0.205 * 2 + 0.695 =
 		// 1.105. Inside "ShadowLimit" the shadow drops to y = -1, out of view.
-		m_shadowPosition.y = m_shadowAllow ? (0.205f * m_instance.position.z + 0.695f) : m_shadowPosition.y = -1;
+		m_shadowPosition.y = m_shadowAllow ? (0.205f * m_instance.position.z + 0.695f) : -1;
 		m_shadowInstance.position = m_shadowPosition;
 	}
 
